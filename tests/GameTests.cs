@@ -110,4 +110,148 @@ public class GameTests
         Assert.Equal(-2, Camera.main.transform.position.x, 2);
         Assert.Equal(2, Camera.main.transform.position.y, 2);
     }
+
+    [Fact]
+    public void J4_BombExplodesAfterTwoSeconds()
+    {
+        EmptyLevel();
+        string screen = Do("Space");
+        Assert.Equal('o', Tile(screen, -7, 3));
+        Assert.Contains("sound: fire", screen);
+        // one bomb at a time: none while it waits
+        Assert.DoesNotContain("fire", Do("DownArrow 20", "Space"));
+        screen = Do("wait 78");
+        Assert.Equal('o', Tile(screen, -7, 3));
+        screen = Do("wait 1");
+        Assert.Equal("***#", "" + Tile(screen, -7, 3) + Tile(screen, -6, 3) + Tile(screen, -7, 2) + Tile(screen, -8, 3));
+        Assert.Contains("sound: boom", screen);
+        Assert.Equal(0, Count(Do("wait 25"), '*'));
+        Assert.Equal('o', Tile(Do("Space"), -7, 1));
+    }
+
+    [Fact]
+    public void J5_FlamesBreakWallsAndPassThemButNotWallsThatStand()
+    {
+        EmptyLevel();
+        Objectpool.Instance.Get(ObjectType.wall, new Vector2(-3, 3));
+        Bomb(-4, 3, 2);
+        string screen = Do("wait 6");
+        Assert.Equal("*****#.", "" + Tile(screen, -6, 3) + Tile(screen, -5, 3) + Tile(screen, -4, 3) + Tile(screen, -3, 3) + Tile(screen, -2, 3) + Tile(screen, -4, 2) + Tile(screen, -4, 1));
+        Assert.Equal('.', Tile(Do("wait 25"), -3, 3));
+    }
+
+    [Fact]
+    public void J6_FlamesUncoverAPropAndThePlayerTakesIt()
+    {
+        EmptyLevel();
+        GameObject prop = Objectpool.Instance.Get(ObjectType.props, new Vector2(-6, 3));
+        prop.GetComponent<props>().prosps = new[] { new prosp { proType = proType.Hp, sprite = new Sprite { name = "Hp" } } };
+        Assert.Equal('P', Tile(Do("RightArrow 10"), -7, 3));
+        Bomb(-5, 3, 1);
+        Assert.Equal('H', Tile(Do("wait 31"), -6, 3));
+        string screen = Do("RightArrow 10");
+        Assert.Equal('P', Tile(screen, -6, 3));
+        Assert.Contains("HP：4", screen);
+        Assert.False(prop.activeSelf);
+    }
+
+    [Fact]
+    public void J7_OpenDoorLeadsOnOnlyWithNoEnemyLeft()
+    {
+        GameObject door = EmptyLevel();
+        GameObject[] superWalls = GameObject.FindGameObjectsWithTag("SuperWall");
+        door.SetActive(true);
+        door.transform.position = new Vector2(-6, 3);
+        Bomb(-5, 3, 1);
+        Assert.Equal('D', Tile(Do("wait 31"), -6, 3));
+        Assert.Contains("Level：1", Do("RightArrow 10", "LeftArrow 10"));
+        PlayerManager.Instance.enemyCount = 0;
+        string screen = Do("RightArrow 10", "wait 60");
+        Assert.EndsWith("Level：2\nTime：180\nEnemy：2\nLevel 2\n", screen);
+        Assert.Equal('P', Tile(screen, -7, 3));
+        Assert.Equal(superWalls, GameObject.FindGameObjectsWithTag("SuperWall"));
+    }
+
+    [Fact]
+    public void J8_EnemiesWalkTheCorridorsAndDieInFlames()
+    {
+        EmptyLevel();
+        GameObject enemy = Objectpool.Instance.Get(ObjectType.Enemy, new Vector2(-3, 1));
+        enemy.GetComponent<Enemy>().init();
+        for (int i = 0; i < 200; i++)
+        {
+            Do("wait 1");
+            Vector2 at = enemy.transform.position;
+            Assert.False(Math.Abs(Math.Round(at.x)) % 2 == 0 && Math.Abs(Math.Round(at.y)) % 2 == 0, at.ToString());
+            Assert.InRange(at.x, -7.2, 7.2);
+            Assert.InRange(at.y, -3.2, 3.2);
+        }
+        // two enemies on one tile see through each other until they part
+        GameObject other = Objectpool.Instance.Get(ObjectType.Enemy, enemy.transform.position);
+        other.GetComponent<Enemy>().init();
+        Do("wait 1");
+        Assert.Equal(0.5f, enemy.GetComponent<SpriteRenderer>().color.a);
+        Objectpool.Instance.Add(ObjectType.Enemy, other);
+        Do("wait 1");
+        Assert.Equal(1, enemy.GetComponent<SpriteRenderer>().color.a);
+
+        Bomb(Mathf.RoundToInt(enemy.transform.position.x), Mathf.RoundToInt(enemy.transform.position.y), 1);
+        Assert.Contains("Enemy：0", Do("wait 10"));
+        Assert.False(enemy.activeSelf);
+    }
+
+    [Fact]
+    public void J9_HurtThenBlinkThenDie()
+    {
+        EmptyLevel();
+        GameObject enemy = Objectpool.Instance.Get(ObjectType.Enemy, new Vector2(-7, 3));
+        enemy.GetComponent<Enemy>().init();
+        Assert.Contains("HP：2", Do("wait 1"));
+        Objectpool.Instance.Add(ObjectType.Enemy, enemy);
+        // blinking: flames do nothing
+        Objectpool.Instance.Get(ObjectType.BombEffect, new Vector2(-7, 3));
+        Assert.Contains("HP：2", Do("wait 130"));
+        Objectpool.Instance.Get(ObjectType.BombEffect, new Vector2(-7, 3));
+        Assert.Contains("HP：1", Do("wait 130"));
+        Objectpool.Instance.Get(ObjectType.BombEffect, new Vector2(-7, 3));
+        Assert.DoesNotContain("Game Over", Do("wait 45"));
+        string screen = Do("wait 10");
+        Assert.Contains("HP：0", screen);
+        Assert.EndsWith("Game Over\nAgain\nHome\n", screen);
+        Assert.Equal(0, Time.timeScale);
+    }
+
+    [Fact]
+    public void J10_TimeRunsOut()
+    {
+        EmptyLevel();
+        Assert.Contains("Time：119", Do("wait 51"));
+        PlayerManager.Instance.time = 1;
+        Assert.DoesNotContain("Game Over", Do("wait 1"));
+        string screen = Do("wait 60");
+        Assert.Contains("Time：0\n", screen);
+        Assert.Contains("Game Over", screen);
+    }
+
+    [Fact]
+    public void J11_AgainOrHomeAfterGameOver()
+    {
+        EmptyLevel();
+        Do("N");
+        PlayerManager.Instance.time = 0;
+        Assert.Contains("Game Over", Do("wait 60"));
+        string screen = Do("click Again", "wait 60");
+        Assert.EndsWith("HP：3\nLevel：1\nTime：120\nEnemy：1\nLevel 1\n", screen);
+        PlayerManager.Instance.time = 0;
+        Assert.Equal("Play\nQuit\n", Do("wait 1", "click Home", "wait 1"));
+    }
+
+    [Fact]
+    public void J12_NSkipsToTheNextLevel()
+    {
+        Open(1);
+        string screen = Do("wait 60", "N", "wait 1");
+        Assert.EndsWith("Level：2\nTime：180\nEnemy：2\nLevel 2\n", screen);
+        Assert.Equal(2, GameObject.FindGameObjectsWithTag("Enemy").Length);
+    }
 }
