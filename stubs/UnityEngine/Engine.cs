@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -96,12 +97,9 @@ public static class Engine
         List<MonoBehaviour> list = new List<MonoBehaviour>();
         foreach (GameObject go in objects)
         {
-            foreach (Component c in go.components)
+            if (go.activeInHierarchy)
             {
-                if (c is MonoBehaviour && go.activeInHierarchy)
-                {
-                    list.Add((MonoBehaviour)c);
-                }
+                list.AddRange(go.components.OfType<MonoBehaviour>());
             }
         }
         return list;
@@ -168,7 +166,8 @@ public static class Engine
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         int frames = 1;
-        KeyCode key;
+        KeyCode key = default;
+        bool wait = words.Length == 2 && words[0] == "wait";
         if (words.Length == 2 && words[0] == "click")
         {
             GameObject button = objects.Find(go => go.activeInHierarchy && go.name == words[1] && go.GetComponent<Button>() != null);
@@ -179,16 +178,9 @@ public static class Engine
             button.GetComponent<Button>().onClick.Invoke();
             Frame();
         }
-        else if (words.Length == 2 && words[0] == "wait" && int.TryParse(words[1], out frames))
+        else if ((wait || words.Length > 0 && words.Length < 3 && Enum.TryParse(words[0], out key) && Enum.IsDefined(key)) && (words.Length == 1 || int.TryParse(words[1], out frames)))
         {
-            for (int i = 0; i < frames; i++)
-            {
-                Frame();
-            }
-        }
-        else if (words.Length > 0 && words.Length < 3 && Enum.TryParse(words[0], out key) && Enum.IsDefined(key) && (words.Length == 1 || int.TryParse(words[1], out frames)))
-        {
-            Input.held = key;
+            Input.held = wait ? null : key;
             Input.down = true;
             for (int i = 0; i < frames; i++)
             {
@@ -232,9 +224,10 @@ public static class Engine
         }
         foreach (GameObject go in objects)
         {
-            if (go.GetComponent<Text>() != null && go.activeInHierarchy)
+            Text text = go.GetComponent<Text>();
+            if (text != null && go.activeInHierarchy)
             {
-                screen.AppendLine(go.GetComponent<Text>().text);
+                screen.AppendLine(text.text);
             }
         }
         foreach (string sound in sounds)

@@ -9,6 +9,7 @@ public class Collider2D : Behaviour
     public bool isTrigger;
     public Vector2 size = new Vector2(1, 1);
 
+    // boxes that only touch do not overlap
     internal bool Overlaps(Vector2 at, Collider2D other)
     {
         Vector2 o = other.transform.position;
@@ -109,11 +110,12 @@ public static class Physics2D
                 go.transform.position = to;
                 continue;
             }
-            if (!colliders.Exists(c => c != self && !c.isTrigger && self.Overlaps(new Vector2(to.x, at.y), c)))
+            Predicate<Vector2> free = p => !colliders.Exists(c => c != self && !c.isTrigger && self.Overlaps(p, c));
+            if (free(new Vector2(to.x, at.y)))
             {
                 at.x = to.x;
             }
-            if (!colliders.Exists(c => c != self && !c.isTrigger && self.Overlaps(new Vector2(at.x, to.y), c)))
+            if (free(new Vector2(at.x, to.y)))
             {
                 at.y = to.y;
             }
