@@ -27,11 +27,12 @@ public static class Scenes
         GameObject wall = prefab(prefabs, "wall", "Wall", 8, "+", 1, false);
         wall.AddComponent<wall>();
         GameObject props = prefab(prefabs, "props", "Wall", 8, "+", 1, false);
-        props.AddComponent<props>().prosps = new prosp[5];
-        for (int i = 0; i < 5; i++)
+        prosp[] prosps = new prosp[5];
+        for (int i = 0; i < prosps.Length; i++)
         {
-            props.GetComponent<props>().prosps[i] = new prosp { proType = (proType)i, sprite = new Sprite { name = ((proType)i).ToString() } };
+            prosps[i] = new prosp { proType = (proType)i, sprite = new Sprite { name = ((proType)i).ToString() } };
         }
+        props.AddComponent<props>().prosps = prosps;
         GameObject door = prefab(prefabs, "door", "Wall", 8, "+", 1, false);
         door.AddComponent<door>().Door = new Sprite { name = "D" };
         GameObject bomb = prefab(prefabs, "bomb", "Untagged", 0, "o", 0, false);
