@@ -16,7 +16,7 @@ public class GameTests
     // typed lines, as the player types them; the last screen comes back
     static string Do(params string[] lines)
     {
-        string screen = Engine.Screen();
+        string screen = null;
         foreach (string line in lines)
         {
             screen = Engine.Do(line);
