@@ -153,6 +153,11 @@ public class GameTests
         Assert.Equal('P', Tile(screen, -6, 3));
         Assert.Contains("HP：4", screen);
         Assert.False(prop.activeSelf);
+
+        prop = Objectpool.Instance.Get(ObjectType.props, new Vector2(-5, 3));
+        prop.GetComponent<props>().prosps = new[] { new prosp { proType = proType.Speed, sprite = new Sprite { name = "Speed" } } };
+        Bomb(-4, 3, 1);
+        Assert.Equal('P', Tile(Do("wait 31", "RightArrow 40"), -1, 3));
     }
 
     [Fact]

@@ -100,9 +100,9 @@ public class Player : MonoBehaviour
     public void addspeed()
     {
         speed += 0.02f;
-        if (speed >= 0.1f)
+        if (speed >= 0.2f)
         {
-            speed = 0.1f;
+            speed = 0.2f;
         }
     }
 
