@@ -23,7 +23,7 @@ public class Type
 public class GameManager : MonoBehaviour
 {
 
-    private List<Vector2> nuillPosition = new List<Vector2>();
+    private List<Vector2> nullPosition = new List<Vector2>();
 
     private List<Vector2> superwallPosition = new List<Vector2>();
 
@@ -53,7 +53,7 @@ public class GameManager : MonoBehaviour
             }
         }
         poolPre.Clear();
-        nuillPosition.Clear();
+        nullPosition.Clear();
         superwallPosition.Clear();
 
         X = x;
@@ -137,33 +137,33 @@ public class GameManager : MonoBehaviour
             {
                 for (int y = -Y - 1; y <= Y + 1; y++)
                 {
-                    nuillPosition.Add(new Vector2(x, y));
+                    nullPosition.Add(new Vector2(x, y));
                 }
             }
             else
             {
                 for (int y = -Y - 1; y <= Y + 1; y = y + 2)
                 {
-                    nuillPosition.Add(new Vector2(x, y));
+                    nullPosition.Add(new Vector2(x, y));
                 }
             }
         }
-        nuillPosition.Remove(new Vector2(-X - 1, Y + 1));
-        nuillPosition.Remove(new Vector2(-X - 1, Y));
-        nuillPosition.Remove(new Vector2(-X, Y + 1));
+        nullPosition.Remove(new Vector2(-X - 1, Y + 1));
+        nullPosition.Remove(new Vector2(-X - 1, Y));
+        nullPosition.Remove(new Vector2(-X, Y + 1));
     }
     private void CreatWall()
     {
-        if (WallCount > nuillPosition.Count)
+        if (WallCount > nullPosition.Count)
         {
-            WallCount = (int)((float)nuillPosition.Count * 0.7);
+            WallCount = (int)((float)nullPosition.Count * 0.7);
         }
         for (int i = 0; i < WallCount; i++)
         {
-            int n = UnityEngine.Random.Range(0, nuillPosition.Count);
-            GameObject wall = Objectpool.Instance.Get(ObjectType.wall, nuillPosition[n]);
+            int n = UnityEngine.Random.Range(0, nullPosition.Count);
+            GameObject wall = Objectpool.Instance.Get(ObjectType.wall, nullPosition[n]);
 
-            nuillPosition.RemoveAt(n);
+            nullPosition.RemoveAt(n);
             if (!poolPre.ContainsKey(ObjectType.wall))
             {
                 poolPre.Add(ObjectType.wall, new List<GameObject>());
@@ -174,28 +174,28 @@ public class GameManager : MonoBehaviour
 
     private void CreatDoor()
     {
-        int n = UnityEngine.Random.Range(0, nuillPosition.Count);
+        int n = UnityEngine.Random.Range(0, nullPosition.Count);
         if (this.door == null)
         {
             this.door = GameObject.Instantiate(Door, transform);
         }
         this.door.GetComponent<door>().init();
-        this.door.transform.position = nuillPosition[n];
-        nuillPosition.RemoveAt(n);
+        this.door.transform.position = nullPosition[n];
+        nullPosition.RemoveAt(n);
     }
 
     private void CreatProps()
     {
         for (int i = 0; i < 10; i++)
         {
-            if (i > nuillPosition.Count)
+            if (i > nullPosition.Count)
             {
                 break;
             }
-            int n = UnityEngine.Random.Range(0, nuillPosition.Count);
-            GameObject props = Objectpool.Instance.Get(ObjectType.props, nuillPosition[n]);
+            int n = UnityEngine.Random.Range(0, nullPosition.Count);
+            GameObject props = Objectpool.Instance.Get(ObjectType.props, nullPosition[n]);
 
-            nuillPosition.RemoveAt(n);
+            nullPosition.RemoveAt(n);
             if (!poolPre.ContainsKey(ObjectType.props))
             {
                 poolPre.Add(ObjectType.props, new List<GameObject>());
@@ -206,16 +206,16 @@ public class GameManager : MonoBehaviour
 
     private void CreatEnemy()
     {
-        if (EnemyCount > nuillPosition.Count)
+        if (EnemyCount > nullPosition.Count)
         {
-            EnemyCount = (int)((float)nuillPosition.Count * 0.5);
+            EnemyCount = (int)((float)nullPosition.Count * 0.5);
         }
         for (int i = 0; i < EnemyCount; i++)
         {
-            int n = UnityEngine.Random.Range(0, nuillPosition.Count);
-            GameObject enemy = Objectpool.Instance.Get(ObjectType.Enemy, nuillPosition[n]);
+            int n = UnityEngine.Random.Range(0, nullPosition.Count);
+            GameObject enemy = Objectpool.Instance.Get(ObjectType.Enemy, nullPosition[n]);
             enemy.GetComponent<Enemy>().init();
-            nuillPosition.RemoveAt(n);
+            nullPosition.RemoveAt(n);
             if (!poolPre.ContainsKey(ObjectType.Enemy))
             {
                 poolPre.Add(ObjectType.Enemy, new List<GameObject>());

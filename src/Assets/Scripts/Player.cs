@@ -18,7 +18,7 @@ public class Player : MonoBehaviour
 
     public GameObject Bomb;
     Color color = new Color();
-    List<GameObject> bobmlist = new List<GameObject>();
+    List<GameObject> bombList = new List<GameObject>();
 
     private bool isWudi;
 
@@ -47,13 +47,13 @@ public class Player : MonoBehaviour
     }
     public void Recycle()
     {
-        foreach (var item in bobmlist)
+        foreach (var item in bombList)
         {
             item.GetComponent<bomb>().StopAllCoroutines();
             Objectpool.Instance.Add(ObjectType.bomb, item);
             bombCount++;
         }
-        bobmlist.Clear();
+        bombList.Clear();
         StopCoroutine("Injured");
         color.a = 1;
         spr.color = color;
@@ -71,8 +71,8 @@ public class Player : MonoBehaviour
                 audio.Play();
                 bombCount--;
                 GameObject bombs = Objectpool.Instance.Get(ObjectType.bomb, new Vector2(Mathf.RoundToInt(transform.position.x), Mathf.RoundToInt(transform.position.y)));
-                bombs.GetComponent<bomb>().Boom(range, boomtime, () => { bombCount++; bobmlist.Remove(bombs); }); ;
-                bobmlist.Add(bombs);
+                bombs.GetComponent<bomb>().Boom(range, boomtime, () => { bombCount++; bombList.Remove(bombs); }); ;
+                bombList.Add(bombs);
             }
 
 

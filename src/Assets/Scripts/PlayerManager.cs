@@ -111,7 +111,7 @@ public class PlayerManager : MonoBehaviour
         return gameManager.isSuperWall(pos);
     }
 
-    public void playeBoom()
+    public void playBoom()
     {
         audio.clip = BoomAudio;
         audio.Play();

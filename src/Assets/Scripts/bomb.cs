@@ -8,13 +8,13 @@ public class bomb : MonoBehaviour
 
     int range;
 
-    Action finshboom;
+    Action finishBoom;
 
     public void Boom(int range, float Boomtime, Action action)
     {
         this.range = range;
         StartCoroutine("DelayBoom", Boomtime);
-        finshboom = action;
+        finishBoom = action;
     }
 
     IEnumerator DelayBoom(float boomtime)
@@ -27,9 +27,9 @@ public class bomb : MonoBehaviour
         Spread(Vector2.right);
         Spread(Vector2.up);
         Spread(Vector2.down);
-        PlayerManager.Instance.playeBoom();
+        PlayerManager.Instance.playBoom();
         Objectpool.Instance.Add(ObjectType.bomb, gameObject);
-        finshboom();
+        finishBoom();
 
     }
 
