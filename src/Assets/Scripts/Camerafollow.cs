@@ -7,9 +7,9 @@ public class Camerafollow : MonoBehaviour
     int X = 0;
     int Y = 0;
 
-    public void init(Transform vector3,int x,int y)
+    public void init(Transform target,int x,int y)
     {
-        player = vector3;
+        player = target;
         X = x;
         Y = y;
     }

@@ -13,7 +13,7 @@ public class PlayerManager : MonoBehaviour
     int Level = 0;
 
     GameObject player = null;
-    Player PlayerSpr = null;
+    Player playerScript = null;
 
     public int time;
 
@@ -41,7 +41,7 @@ public class PlayerManager : MonoBehaviour
             UICtrl.Instance.showUIover();
         }
         addtime();
-        UICtrl.Instance.showUItext(PlayerSpr.Hp, Level, time, enemyCount);
+        UICtrl.Instance.showUItext(playerScript.Hp, Level, time, enemyCount);
         if (Input.GetKeyDown(KeyCode.N))
         {
             LevelCtrl();
@@ -91,11 +91,11 @@ public class PlayerManager : MonoBehaviour
         if (player == null)
         {
             player = GameObject.Instantiate(Player);
-            PlayerSpr = player.GetComponent<Player>();
-            PlayerSpr.Init(1, 3, 2.0f);
+            playerScript = player.GetComponent<Player>();
+            playerScript.Init(1, 3, 2.0f);
         }
 
-        PlayerSpr.Recycle();
+        playerScript.Recycle();
         foreach (var item in GameObject.FindGameObjectsWithTag("BombEffect"))
         {
             Objectpool.Instance.Add(ObjectType.BombEffect, item);
