@@ -156,7 +156,7 @@ public class GameManager : MonoBehaviour
     {
         if (WallCount > nullPosition.Count)
         {
-            WallCount = (int)((float)nullPosition.Count * 0.7);
+            WallCount = (int)(nullPosition.Count * 0.7);
         }
         for (int i = 0; i < WallCount; i++)
         {
@@ -208,7 +208,7 @@ public class GameManager : MonoBehaviour
     {
         if (EnemyCount > nullPosition.Count)
         {
-            EnemyCount = (int)((float)nullPosition.Count * 0.5);
+            EnemyCount = (int)(nullPosition.Count * 0.5);
         }
         for (int i = 0; i < EnemyCount; i++)
         {

@@ -71,7 +71,7 @@ public class Player : MonoBehaviour
                 audio.Play();
                 bombCount--;
                 GameObject bombs = Objectpool.Instance.Get(ObjectType.bomb, new Vector2(Mathf.RoundToInt(transform.position.x), Mathf.RoundToInt(transform.position.y)));
-                bombs.GetComponent<bomb>().Boom(range, boomtime, () => { bombCount++; bombList.Remove(bombs); }); ;
+                bombs.GetComponent<bomb>().Boom(range, boomtime, () => { bombCount++; bombList.Remove(bombs); });
                 bombList.Add(bombs);
             }
 
@@ -88,7 +88,7 @@ public class Player : MonoBehaviour
         PlayerAnim.SetFloat("h", x);
         PlayerAnim.SetFloat("v", y);
 
-        rig.MovePosition((Vector2)(transform.position + new Vector3(x, y, 0) * speed));
+        rig.MovePosition(transform.position + new Vector3(x, y, 0) * speed);
     }
 
     public void gameover()

@@ -74,7 +74,7 @@ public class PlayerManager : MonoBehaviour
         time = Level * 60 + 120;
         int x = 6 + (2 * (Level / 3));
         int y = 2 + (2 * (Level / 3));
-        enemyCount = (int)((float)Level * 1.5f) + 1;
+        enemyCount = (int)(Level * 1.5f) + 1;
         if (x > 14)
         {
             x = 14;
