@@ -58,7 +58,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J1_HomePlaysOrQuits()
+    public void HomePlaysOrQuits()
     {
         Open(0);
         Assert.Equal("Play\nQuit\n", Engine.Screen());
@@ -71,7 +71,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J2_LevelOneIsBuilt()
+    public void LevelOneIsBuilt()
     {
         Open(1);
         Do("wait 1");
@@ -95,7 +95,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J3_PlayerMovesAndWallsStopHim()
+    public void PlayerMovesAndWallsStopHim()
     {
         EmptyLevel();
         string screen = Do("RightArrow 10");
@@ -112,7 +112,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J4_BombExplodesAfterTwoSeconds()
+    public void BombExplodesAfterTwoSeconds()
     {
         EmptyLevel();
         string screen = Do("Space");
@@ -130,7 +130,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J5_FlamesBreakWallsAndPassThemButNotWallsThatStand()
+    public void FlamesBreakWallsAndPassThemButNotWallsThatStand()
     {
         EmptyLevel();
         Objectpool.Instance.Get(ObjectType.wall, new Vector2(-3, 3));
@@ -141,7 +141,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J6_FlamesUncoverAPropAndThePlayerTakesIt()
+    public void FlamesUncoverAPropAndThePlayerTakesIt()
     {
         EmptyLevel();
         GameObject prop = Objectpool.Instance.Get(ObjectType.props, new Vector2(-6, 3));
@@ -161,7 +161,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J7_OpenDoorLeadsOnOnlyWithNoEnemyLeft()
+    public void OpenDoorLeadsOnOnlyWithNoEnemyLeft()
     {
         GameObject door = EmptyLevel();
         GameObject[] superWalls = GameObject.FindGameObjectsWithTag("SuperWall");
@@ -178,7 +178,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J8_EnemiesWalkTheCorridorsAndDieInFlames()
+    public void EnemiesWalkTheCorridorsAndDieInFlames()
     {
         EmptyLevel();
         GameObject enemy = Objectpool.Instance.Get(ObjectType.Enemy, new Vector2(-3, 1));
@@ -206,7 +206,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J9_HurtThenBlinkThenDie()
+    public void HurtThenBlinkThenDie()
     {
         EmptyLevel();
         GameObject enemy = Objectpool.Instance.Get(ObjectType.Enemy, new Vector2(-7, 3));
@@ -227,7 +227,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J10_TimeRunsOut()
+    public void TimeRunsOut()
     {
         EmptyLevel();
         Assert.Contains("Time：119", Do("wait 51"));
@@ -239,7 +239,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J11_AgainOrHomeAfterGameOver()
+    public void AgainOrHomeAfterGameOver()
     {
         EmptyLevel();
         Do("N");
@@ -252,7 +252,7 @@ public class GameTests
     }
 
     [Fact]
-    public void J12_NSkipsToTheNextLevel()
+    public void NSkipsToTheNextLevel()
     {
         Open(1);
         string screen = Do("wait 60", "N", "wait 1");
